@@ -37,7 +37,7 @@ namespace MapGenerator
 			try {
 				MapSizeX = int.Parse (args [0]);
 				MapSizeZ = int.Parse (args [1]);
-			} catch (FormatException e) {
+			} catch (Exception e) when (e is FormatException || e is OverflowException) {
 				Console.WriteLine (e);
 				return;
 			}
